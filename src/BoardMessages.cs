@@ -1,0 +1,78 @@
+namespace ClockSource
+{
+   /// <summary>
+   /// Status messages for board state and long operations; several come in start/done/error groups
+   /// such as BathtubScan, BathtubScanDone and BathtubError. Members take implicit values from 0 in
+   /// declaration order, so inserting or reordering changes every later value for any code that
+   /// stores or compares them as numbers.
+   /// </summary>
+   public enum BoardMessages
+    {
+       Connected ,
+       Connecting,  
+       Loading ,        
+       Disconnected,
+       Disconnecting,
+       ErrorConnection,
+       UnexpectedError, 
+       HwSync, 
+       ErrorInput,
+       BoardRestting, 
+       BoardReset ,
+       ErrorInBoardConfig ,
+       ConnectionLost ,
+       ClockInput,
+       BitRateNotApplied ,
+       BitRate,
+       PatternGenerator,
+       UserPattern,
+       UserPatterNotApplied,
+       TXInvert,
+       PatternChecker ,
+       TryingToLock,
+       AmpModulation,
+        PreEmphasis,
+        PostEmphasis,
+        AligningSkew,
+        AlignmentDone,
+        PM,
+        PMError,
+        PMRJ,
+        AM,
+        AMRJ,
+        StartBER,
+        BERTest,
+        BERTestDone,
+        BERSuccess,
+        BERFailed,
+        PatternSyncProblem,
+        PhaseSkew,
+        RxSignalSkew,
+        CheckerNotSet,
+        FullSweepError,
+        FullSweepStart,
+        FullSweepEnd,
+        InsertErrorContinuous,
+        InsertOneBitError,
+        InsertErrorOnce,
+        InsertOneBitErrorOnce,
+        BathtubScan,
+        BathtubScanDone,
+        BathtubError,
+        EyeScan,
+        EyeScanDone,
+        DualDiracError,
+        TXOFF,
+        LostConnection,
+        SaveConfiguration,
+        LoadConfiguration,
+        InterpolatorStep,
+        HistogramScan,
+        HistogramScanDone,
+        SignalToNoiseRatioScan,
+        SignalToNoiseRatioScanDone,
+        ApplyLineRate,
+        LineRateApplied
+
+    }
+}
