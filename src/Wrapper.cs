@@ -78,8 +78,8 @@ namespace ClockSource
             int SNVersion = 0;
 
             apiReadSerialNumber(classInstance, ref SN, ref SNVersion);
-            // A version code of 0 means String, and every other value means Long.
-            Serial_NumberVersion = SNVersion == 0 ? SerialNumberVersion.String : SerialNumberVersion.Long;
+            // A version code of 0 means the old format, and every other value means the new one.
+            Serial_NumberVersion = SNVersion == 0 ? SerialNumberVersion.old : SerialNumberVersion.New;
             return SN;
         }
 

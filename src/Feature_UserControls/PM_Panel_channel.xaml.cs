@@ -34,8 +34,8 @@ namespace ClockSource.Feature_UserControls
 
             //BUJ Settings
             this.BUJLR = new List<string> {"10 Gbps", "5Gbps", "2.5Gbps", "1.25", "0.625"};
-            // PRBS pattern labels; both the pattern event and the user-defined pattern event send
-            // the chosen text, so renaming an entry changes what the handler receives.
+            // PRBS pattern labels; the pattern event sends the chosen text, so renaming an entry
+            // changes what the handler receives.
             this.PMBUJamp = new List<string> { "PRBS7","PRBS15", "PRBS31", "User define" };
             this.cb_BUJ_LineRate.ItemsSource = this.BUJLR;
             this.cb_BUJ_PRBS.ItemsSource = this.PMBUJamp;
@@ -341,8 +341,8 @@ namespace ClockSource.Feature_UserControls
             {
                 return;
             }
-            // Sends the chosen combo item text, not the contents of tb_UserDefinedPattern.
-            string value = this.cb_BUJ_PRBS.SelectedItem.ToString();
+            // Sends the pattern typed into tb_UserDefinedPattern beside the Set button.
+            string value = this.tb_UserDefinedPattern.Text;
 
             if (OnPMbt_SetUserDefinedPattern != null)
             {
