@@ -823,13 +823,12 @@ namespace ClockSource
                         {
                             for (double TEMPCPG = 1.0; TEMPCPG <= 2.5; TEMPCPG = TEMPCPG + 0.5)
                             {
-                                // Gain 2.0 maps to coarse code 1 and 1.5 to code 2. This matches
-                                // the multiplier table in UpdateCPGain. Gain 1.0 also yields code
-                                // 1 here, so at 1.0 the search actually evaluates the 2.0 current.
+                                // Gain 2.0 maps to coarse code 1, 1.5 to code 2 and 1.0 to code 0.
+                                // This matches the multiplier table in UpdateCPGain.
                                 if (TEMPCPG == 2.5) { CP_IUPTEMP = 3; }
                                 else if (TEMPCPG == 1.5) { CP_IUPTEMP = 2; }
                                 else if (TEMPCPG == 2.0) { CP_IUPTEMP = 1; }
-                                else { CP_IUPTEMP = 1; }
+                                else { CP_IUPTEMP = 0; }
 
                                 CP_IUP = TEMPCPN;
                                 CP_ICOARSE = CP_IUPTEMP;
@@ -854,7 +853,7 @@ namespace ClockSource
                         if (TEMP.temp2 == 2.5) { CP_IUPTEMP = 3; }
                         else if (TEMP.temp2 == 1.5) { CP_IUPTEMP = 2; }
                         else if (TEMP.temp2 == 2.0) { CP_IUPTEMP = 1; }
-                        else { CP_IUPTEMP = 1; }
+                        else { CP_IUPTEMP = 0; }
 
                         CP_IUP = TEMP.temp1;
                         CP_IDN = TEMP.temp1;
@@ -1953,8 +1952,8 @@ namespace ClockSource
         /// <summary>
         /// Converts a fraction in [0,1) to NUM/DEN by continued fractions. Zero or negative input
         /// gives 0/1. The loop stops when a numerator or denominator reaches 2^32-1 or the error
-        /// drops below 1e-20. The first convergent from index 2 onward that meets all three limits
-        /// is used. If the int cast turns it negative, the previous convergent is used instead.
+        /// drops below 1e-20. The last convergent is used when it meets all three limits, else the
+        /// one before it. If the int cast turns it negative, the previous convergent is used instead.
         /// Example: 0.25 gives 1/4.
         /// </summary>
         private rat dec2rat(double X)
@@ -2001,15 +2000,16 @@ namespace ClockSource
 
                 // find the first useable conversion, if it exists
                 int loopCounter = 2;
-                // With n below 4 this loop never runs, so index 2 is taken directly. Without a
-                // break, loopCounter ends at n-1, the last convergent that still has a successor.
-                for (loopCounter = 2; loopCounter < n - 1; loopCounter++)
+                // Only the last convergent n can be exact. When it is not, or it passed the size
+                // bound, the one before it is taken.
+                for (loopCounter = 2; loopCounter <= n; loopCounter++)
                 {
                     if ((Fnum[loopCounter] < upperBound) && (Fden[loopCounter] < upperBound) && (error[loopCounter] < lowerBound))
                     {
                         break;
                     }
                 }
+                if (loopCounter > n) loopCounter = n - 1;
 
                 // fill in the struct and return
                 rational.Fden = (int)Fden[loopCounter];

@@ -45,12 +45,53 @@ namespace ClockSource.Tests
         }
 
         [Fact]
+        public void CalculateOutput_ExactLastFractionIsTaken()
+        {
+            // Divider 6, VCO 3750: N 28 + 1/8.
+            LMX2582 lmx = Calculate(100, 625, LMX2582.Bandwith._100kHz);
+
+            Assert.Equal(28, lmx.PLL_N);
+            Assert.Equal(1, lmx.PLL_NUM);
+            Assert.Equal(8, lmx.PLL_DEN);
+            Assert.Equal(625, lmx.FoutA_Freq, 6);
+        }
+
+        [Fact]
+        public void CalculateOutput_AboveTheVCORange_RoutesTheVCOStraight()
+        {
+            LMX2582 lmx = Calculate(100, 6000, LMX2582.Bandwith._100kHz);
+
+            Assert.Equal(1, lmx.OUTA_MUX);
+            Assert.Equal(5500, lmx.FoutA_Freq, 6);
+        }
+
+        [Fact]
+        public void CalculateOutput_BelowTheDividerRange_DividesTheLowestVCOBy192()
+        {
+            LMX2582 lmx = Calculate(100, 10, LMX2582.Bandwith._100kHz);
+
+            Assert.Equal(192, lmx.CalculatedTotalDivide);
+            Assert.Equal(3550.0 / 192, lmx.FoutA_Freq, 6);
+        }
+
+        [Fact]
         public void CalculateOutput_NamedBandwithTakesItsFixedChargePump()
         {
             LMX2582 lmx = Calculate(100, 1800, LMX2582.Bandwith._FMLOW);
 
             Assert.Equal(31, lmx.CP_IUP);
             Assert.Equal(3, lmx.CP_ICOARSE);
+        }
+
+        [Fact]
+        public void CalculateOutput_BandwithSearchTriesTheUnitGain()
+        {
+            // CP_IUP 11 at gain 1.0 gives 2.968 mA and Kvco*2*CP*Fpd/VCO 4.116, nearer the _100kHz
+            // constant 4.149 than any current at the other gains.
+            LMX2582 lmx = Calculate(156.25, 4000, LMX2582.Bandwith._100kHz);
+
+            Assert.Equal(11, lmx.CP_IUP);
+            Assert.Equal(0, lmx.CP_ICOARSE);
         }
     }
 }
