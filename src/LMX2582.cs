@@ -693,7 +693,7 @@ namespace ClockSource
             }
             else
             {
-                CP = (0.156 * CPNumerator + (3.75 - 3.7584)) * GainMulti;
+                CP = (0.156 * CPNumerator + (3.75 - 3.744)) * GainMulti;
             }
 
             // The down current always mirrors the up current. Update_Registers packs CP_IUP into
@@ -1518,7 +1518,7 @@ namespace ClockSource
 
         /// <summary>
         /// Clamps N to the range the register accepts. An N of 9 or less becomes 9. Values above
-        /// 4059 are replaced with 4095.
+        /// 4095 are replaced with 4095.
         /// </summary>
         void PLL_N_Update()
         {
@@ -1526,7 +1526,7 @@ namespace ClockSource
             {
                 PLL_N = 9;
             }
-            else if (PLL_N > 4059)
+            else if (PLL_N > 4095)
             {
                 PLL_N = 4095;
             }

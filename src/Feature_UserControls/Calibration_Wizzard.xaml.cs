@@ -203,13 +203,13 @@ namespace ClockSource.Feature_UserControls
             {
                 fulldata.Add(new FMfrequency { fmfrequency = cb_FMFrequency.SelectedItem.ToString() , results = new ObservableCollection<Data>() });                
             }       
-            // Skipped after a file load so the grid's pre-load collection does not replace a
+            // Skipped once after a file load so the grid's pre-load collection does not replace a
             // loaded table.
             if (!isFileLoaded)
             {
                 fulldata.Where(frequency => frequency.fmfrequency == this.FMFrequency[tempf]).FirstOrDefault().results = bind.Temp;
-                isFileLoaded = false;
             }
+            isFileLoaded = false;
             tempf = cb_FMFrequency.SelectedIndex;
             // The grid gets the stored collection itself, so later edits go straight into
             // fulldata.
@@ -293,6 +293,10 @@ namespace ClockSource.Feature_UserControls
                 catch (IOException ex3)
                 {
                     msg.Show("It wasn't possible to write the data to the disk." + ex3.Message, MLMessageBox.MESSAGEBUTTONS.OK, "Error", new string[] { "OK" });
+                }
+                catch (InvalidOperationException ex4)
+                {
+                    msg.Show("The file is not a calibration file. " + ex4.Message, MLMessageBox.MESSAGEBUTTONS.OK, "Error", new string[] { "OK" });
                 }
             }
         }

@@ -106,7 +106,7 @@ namespace ClockSource.Feature_UserControls
 
         /// <summary>
         /// Setting the index raises OnSelectionChange, so this also sends OnPMcb_BUJ_PRBS with the
-        /// current invert state.
+        /// current invert state; an index of -1 clears the selection and sends nothing.
         /// </summary>
         public void cb_BUJ_PRBS_setter(int value)
         {
@@ -384,8 +384,11 @@ namespace ClockSource.Feature_UserControls
         /// END Events -------------------------------------------------------------------
         private void cb_BUJ_PRBS_DropDownClosed(object sender, System.Windows.Controls.SelectionChangedEventArgs e)
         {
-            // Throws if the selection is cleared, since SelectedItem is then null; unlike the
-            // button handlers there is no null check here.
+            // A cleared selection (index -1) sends nothing, as in the button handlers.
+            if (this.cb_BUJ_PRBS.SelectedItem == null)
+            {
+                return;
+            }
             string item = this.cb_BUJ_PRBS.SelectedItem.ToString();
             // Toggling cb_PRBSInvert alone raises nothing; the invert state is only read when the
             // pattern selection changes.

@@ -26,9 +26,10 @@ namespace ClockSource.Feature_UserControls
         
         /// <summary>
         /// Last temperatures shown for the two sensors; UpdateTemp compares against these to skip
-        /// redraws when a reading has not changed.
+        /// redraws when a reading has not changed. NaN differs from every reading, so the first one
+        /// is always drawn.
         /// </summary>
-        private double[] updateTemp = new double[2];
+        private double[] updateTemp = new double[] { double.NaN, double.NaN };
 
 
 
@@ -92,12 +93,13 @@ namespace ClockSource.Feature_UserControls
         
 
             l_Temp0.Foreground = Brushes.White;
-            // Resetting the cache to 0 means a following reading of exactly 0 is treated as
-            // unchanged and its colour and icon are not redrawn.
             updateTemp[0] = 00;
             updateTemp[1] = 00;
             l_Temp0.Content = updateTemp[0] + "°C";  
             l_Temp1.Content = updateTemp[1] + "°C";
+            // The next reading, 0 included, is always redrawn.
+            updateTemp[0] = double.NaN;
+            updateTemp[1] = double.NaN;
 
             l_Temp0.Foreground = Brushes.White; l_Temp1.Foreground = Brushes.White;
             l_Temp0_img.Source = new BitmapImage(new Uri("pack://application:,,,/Images/tab_temp_0.png"));
