@@ -98,59 +98,59 @@ namespace ClockSource
         public double Fosc_Freq = 100;
         public double Fpd_Freq = 100.0;
         public int VCO_2X = 0;
-        public double Fvco_Freq = (double)5400.0;
-        public double VCO_MULTIPLIED_Freq = (double)5400.0;
-        public double CalculatedKvco = (double)53.0;
-        public double FoutA_Freq = (double)1800.0;
-        public double FoutB_Freq = (double)0.0;
+        public double Fvco_Freq = 5400.0;
+        public double VCO_MULTIPLIED_Freq = 5400.0;
+        public double CalculatedKvco = 53.0;
+        public double FoutA_Freq = 1800.0;
+        public double FoutB_Freq = 0.0;
         public int CalculatedTotalDivide = 3;
         public int OUTA_PWR = 15;
         public int OUTB_PWR = 5;
         public double FoutA_PD = 0.0;
         public double FoutB_PD = 0.0;
-        public uint R0 = (uint)0;
-        public uint R1 = (uint)0;
-        public uint R2 = (uint)0;
-        public uint R4 = (uint)0;
-        public uint R7 = (uint)0;
-        public uint R8 = (uint)0;
-        public uint R9 = (uint)0;
-        public uint R10 = (uint)0;
-        public uint R11 = (uint)0;
-        public uint R12 = (uint)0;
-        public uint R13 = (uint)0;
-        public uint R14 = (uint)0;
-        public uint R19 = (uint)0;
-        public uint R20 = (uint)0;
-        public uint R22 = (uint)0;
-        public uint R23 = (uint)0;
-        public uint R24 = (uint)0;
-        public uint R25 = (uint)0;
-        public uint R28 = (uint)0;
-        public uint R29 = (uint)0;
-        public uint R30 = (uint)0;
-        public uint R31 = (uint)0;
-        public uint R32 = (uint)0;
-        public uint R33 = (uint)0;
-        public uint R34 = (uint)0;
-        public uint R35 = (uint)0;
-        public uint R36 = (uint)0;
-        public uint R37 = (uint)0;
-        public uint R38 = (uint)0;
-        public uint R39 = (uint)0;
-        public uint R40 = (uint)0;
-        public uint R41 = (uint)0;
-        public uint R42 = (uint)0;
-        public uint R43 = (uint)0;
-        public uint R44 = (uint)0;
-        public uint R45 = (uint)0;
-        public uint R46 = (uint)0;
-        public uint R47 = (uint)0;
-        public uint R48 = (uint)0;
-        public uint R59 = (uint)0;
-        public uint R61 = (uint)0;
-        public uint R62 = (uint)0;
-        public uint R64 = (uint)0;
+        public uint R0 = 0;
+        public uint R1 = 0;
+        public uint R2 = 0;
+        public uint R4 = 0;
+        public uint R7 = 0;
+        public uint R8 = 0;
+        public uint R9 = 0;
+        public uint R10 = 0;
+        public uint R11 = 0;
+        public uint R12 = 0;
+        public uint R13 = 0;
+        public uint R14 = 0;
+        public uint R19 = 0;
+        public uint R20 = 0;
+        public uint R22 = 0;
+        public uint R23 = 0;
+        public uint R24 = 0;
+        public uint R25 = 0;
+        public uint R28 = 0;
+        public uint R29 = 0;
+        public uint R30 = 0;
+        public uint R31 = 0;
+        public uint R32 = 0;
+        public uint R33 = 0;
+        public uint R34 = 0;
+        public uint R35 = 0;
+        public uint R36 = 0;
+        public uint R37 = 0;
+        public uint R38 = 0;
+        public uint R39 = 0;
+        public uint R40 = 0;
+        public uint R41 = 0;
+        public uint R42 = 0;
+        public uint R43 = 0;
+        public uint R44 = 0;
+        public uint R45 = 0;
+        public uint R46 = 0;
+        public uint R47 = 0;
+        public uint R48 = 0;
+        public uint R59 = 0;
+        public uint R61 = 0;
+        public uint R62 = 0;
+        public uint R64 = 0;
         public enum ChargePump
         {
             _0 = 0,
@@ -331,10 +331,10 @@ namespace ClockSource
             Fosc_Freq = 100;
             Fpd_Freq = 100.0;
             VCO_2X = 0;
-            Fvco_Freq = (double)5400.0;
-            VCO_MULTIPLIED_Freq = (double)5400.0;
-            CalculatedKvco = (double)53.0;
-            FoutA_Freq = (double)1800.0;
+            Fvco_Freq = 5400.0;
+            VCO_MULTIPLIED_Freq = 5400.0;
+            CalculatedKvco = 53.0;
+            FoutA_Freq = 1800.0;
             CalculatedTotalDivide = 3;
             OUTA_PWR = 15;
             OUTB_PWR = 15;
@@ -407,9 +407,9 @@ namespace ClockSource
         void UpdateVCOFrequency()
         {
             double TempFpd = Fpd_Freq;
-            double TempNUM = (double)(PLL_NUM);
-            double TempDEN = (double)(PLL_DEN);
-            double TempPLLN_PreDivide = (double)(PLL_N_PRE + 1);
+            double TempNUM = PLL_NUM;
+            double TempDEN = PLL_DEN;
+            double TempPLLN_PreDivide = PLL_N_PRE + 1;
             int TempNDivide = PLL_N;
 
             const double tempConst = 2.0;
@@ -1352,7 +1352,7 @@ namespace ClockSource
         void UpdateNDivider()
         {
             double TempVCO = Fvco_Freq * (VCO_2X + 1);
-            double TempPLLN_PreDivide = (double)(2 * (PLL_N_PRE + 1));
+            double TempPLLN_PreDivide = 2 * (PLL_N_PRE + 1);
             double TempFpd = Fpd_Freq;
             // A zero or near-zero Fpd would divide by zero. Both the local copy and the field are
             // forced to 1.0 so that later steps see the same value.
@@ -1897,9 +1897,9 @@ namespace ClockSource
         {
             R0 = (uint)(((LD_EN & 0x01) << 13) | (0x0200) | ((FCAL_HPFD_ADJ & 0x03) << 7) | ((FCAL_LPFD_ADJ & 0x03) << 5) | ((ACAL_EN & 0x01) << 4) | ((FCAL_EN & 0x01) << 3) | ((MUXOUT_SEL & 0x01) << 2) | ((RESET & 0x01) << 1) | (POWERDOWN & 0x01));
             R1 = (uint)(0x10808 | (CAL_CLK_DIV & 0x07));
-            R2 = (uint)(0x20500);
+            R2 = 0x20500;
             R4 = (uint)(((ACAL_CMP_DLY & 0xff) << 8) | 0x40043);
-            R7 = (uint)(0x728B2);
+            R7 = 0x728B2;
             R8 = (uint)(((VCO_IDAC_OVR & 0x01) << 13) | ((VCO_CAPCTRL_OVR & 1) << 10) | 0x81084);
             R9 = (uint)(((OSC_2X & 0x01) << 11) | ((REF_EN & 0x01) << 9) | 0x90102);
             R10 = (uint)(((MULT & 0x1f) << 7) | 0xa1058);
