@@ -188,13 +188,12 @@ namespace ClockSource
         }
         Dictionary<ChargePump, double> CPvalues;
         /// <summary>
-        /// Holds the best charge pump candidate during the bandwidth search: temp1 is CP_IUP and
-        /// temp2 is the gain.
+        /// Holds the best charge pump candidate during the bandwidth search.
         /// </summary>
         public struct BWtemp
         {
-            public int temp1;
-            public double temp2;
+            public int CP_IUP;
+            public double Gain;
         }
 
         /// <summary>
@@ -400,8 +399,7 @@ namespace ClockSource
                 FPDNumer = 1;
             }
 
-            double TempFpd = ((MULT * Fosc_Freq) / FPDNumer) * (1 + OSC_2X);
-            Fpd_Freq = TempFpd;
+            Fpd_Freq = ((MULT * Fosc_Freq) / FPDNumer) * (1 + OSC_2X);
         }
 
         void UpdateVCOFrequency()
@@ -604,16 +602,14 @@ namespace ClockSource
         /// </summary>
         void UpdateOutMux()
         {
-            double tempFoutA;
-            double tempFoutB;
+            double tempFout;
             double VCOmulti = Fvco_Freq * (1 + VCO_2X);
 
-            tempFoutA = (VCOmulti / CalculatedTotalDivide);
-            tempFoutB = tempFoutA;
+            tempFout = (VCOmulti / CalculatedTotalDivide);
 
             if (OUTA_MUX == 0)
             {
-                FoutA_Freq = tempFoutA;
+                FoutA_Freq = tempFout;
             }
             else
             {
@@ -622,7 +618,7 @@ namespace ClockSource
 
             if (OUTB_MUX == 0)
             {
-                FoutB_Freq = tempFoutB;
+                FoutB_Freq = tempFout;
             }
             else
             {
@@ -814,10 +810,10 @@ namespace ClockSource
                         double KVCO = CalculatedKvco;
                         double RESIDUAL = double.MaxValue;
                         BWtemp TEMP;
-                        TEMP.temp1 = 1;
-                        TEMP.temp2 = 1.0;
-                        int CP_IUPTEMP;
-                        double CP_IUPTEMP2;
+                        TEMP.CP_IUP = 1;
+                        TEMP.Gain = 1.0;
+                        int CP_ICOARSETEMP;
+                        double RESIDUALTEMP;
 
                         for (int TEMPCPN = 1; TEMPCPN <= 31; ++TEMPCPN)
                         {
@@ -825,39 +821,39 @@ namespace ClockSource
                             {
                                 // Gain 2.0 maps to coarse code 1, 1.5 to code 2 and 1.0 to code 0.
                                 // This matches the multiplier table in UpdateCPGain.
-                                if (TEMPCPG == 2.5) { CP_IUPTEMP = 3; }
-                                else if (TEMPCPG == 1.5) { CP_IUPTEMP = 2; }
-                                else if (TEMPCPG == 2.0) { CP_IUPTEMP = 1; }
-                                else { CP_IUPTEMP = 0; }
+                                if (TEMPCPG == 2.5) { CP_ICOARSETEMP = 3; }
+                                else if (TEMPCPG == 1.5) { CP_ICOARSETEMP = 2; }
+                                else if (TEMPCPG == 2.0) { CP_ICOARSETEMP = 1; }
+                                else { CP_ICOARSETEMP = 0; }
 
                                 CP_IUP = TEMPCPN;
-                                CP_ICOARSE = CP_IUPTEMP;
+                                CP_ICOARSE = CP_ICOARSETEMP;
                                 CP_IUP_Update();
 
                                 // Kvco, Fpd and VCO are captured once before the loop. The loop
                                 // changes only CP, so only the charge pump current affects the
                                 // residual.
-                                CP_IUPTEMP2 = Math.Abs((KVCO * 2.0 * CP * FPD / VCO) - BandwithConstantValues[BandwithConstant]);
+                                RESIDUALTEMP = Math.Abs((KVCO * 2.0 * CP * FPD / VCO) - BandwithConstantValues[BandwithConstant]);
 
                                 // The strict comparison keeps the first best candidate on a tie,
                                 // which means the lowest IUP and then the lowest gain.
-                                if (Math.Abs(RESIDUAL) > CP_IUPTEMP2)
+                                if (Math.Abs(RESIDUAL) > RESIDUALTEMP)
                                 {
-                                    RESIDUAL = CP_IUPTEMP2;
-                                    TEMP.temp1 = CP_IUP;
-                                    TEMP.temp2 = TEMPCPG;
+                                    RESIDUAL = RESIDUALTEMP;
+                                    TEMP.CP_IUP = CP_IUP;
+                                    TEMP.Gain = TEMPCPG;
                                 }
                             }
                         }
 
-                        if (TEMP.temp2 == 2.5) { CP_IUPTEMP = 3; }
-                        else if (TEMP.temp2 == 1.5) { CP_IUPTEMP = 2; }
-                        else if (TEMP.temp2 == 2.0) { CP_IUPTEMP = 1; }
-                        else { CP_IUPTEMP = 0; }
+                        if (TEMP.Gain == 2.5) { CP_ICOARSETEMP = 3; }
+                        else if (TEMP.Gain == 1.5) { CP_ICOARSETEMP = 2; }
+                        else if (TEMP.Gain == 2.0) { CP_ICOARSETEMP = 1; }
+                        else { CP_ICOARSETEMP = 0; }
 
-                        CP_IUP = TEMP.temp1;
-                        CP_IDN = TEMP.temp1;
-                        CP_ICOARSE = CP_IUPTEMP;
+                        CP_IUP = TEMP.CP_IUP;
+                        CP_IDN = TEMP.CP_IUP;
+                        CP_ICOARSE = CP_ICOARSETEMP;
                         CP_IUP_Update();
 
                         break;
@@ -1199,7 +1195,7 @@ namespace ClockSource
         public void Fpd_Near2(double Fpd)
         {
             double FoscTEMP = Fosc_Freq;
-            double TEMPFOOO = double.MaxValue;
+            double TEMPMINERROR = double.MaxValue;
             FPDVaribles TEMP;
             TEMP = new FPDVaribles();
             for (int TEMPDOUBLERFPD = 1; TEMPDOUBLERFPD < 3; ++TEMPDOUBLERFPD)
@@ -1210,10 +1206,10 @@ namespace ClockSource
                     {
                         // That comes to 2*127*127 evaluations, so the cost grows with the square
                         // of the divider limit.
-                        double TEMPFOOO2 = Math.Abs(FoscTEMP * TEMPDOUBLERFPD / TEMPPOSTRFPD / TEMPPREFPD - Fpd);
-                        if (Math.Abs(TEMPFOOO2) < Math.Abs(TEMPFOOO))
+                        double TEMPERROR = Math.Abs(FoscTEMP * TEMPDOUBLERFPD / TEMPPOSTRFPD / TEMPPREFPD - Fpd);
+                        if (Math.Abs(TEMPERROR) < Math.Abs(TEMPMINERROR))
                         {
-                            TEMPFOOO = TEMPFOOO2;
+                            TEMPMINERROR = TEMPERROR;
                             TEMP.Doubler = TEMPDOUBLERFPD;
                             TEMP.Post_R = TEMPPOSTRFPD;
                             TEMP.Pre_R = TEMPPREFPD;
@@ -1244,7 +1240,7 @@ namespace ClockSource
         void Fpd_Near(double Fpd)
         {
             double FoscTEMP = Fosc_Freq;
-            double TEMPFOOO = double.MaxValue;
+            double TEMPMINERROR = double.MaxValue;
             FPDVaribles TEMP;
             TEMP = new FPDVaribles();
 
@@ -1256,12 +1252,12 @@ namespace ClockSource
                     {
                         for (int TEMPPREFPD = 1; TEMPPREFPD < 128; ++TEMPPREFPD)
                         {
-                            double TEMPFOOO2 = Math.Abs(FoscTEMP * TEMPDOUBLERFPD * TEMPMULTFPD / TEMPPOSTRFPD / TEMPPREFPD - Fpd);
-                            if (Math.Abs(TEMPFOOO2) < Math.Abs(TEMPFOOO))
+                            double TEMPERROR = Math.Abs(FoscTEMP * TEMPDOUBLERFPD * TEMPMULTFPD / TEMPPOSTRFPD / TEMPPREFPD - Fpd);
+                            if (Math.Abs(TEMPERROR) < Math.Abs(TEMPMINERROR))
                             {
                                 if (TEMPMULTFPD != 2)
                                 {
-                                    TEMPFOOO = TEMPFOOO2;
+                                    TEMPMINERROR = TEMPERROR;
                                     TEMP.Doubler = TEMPDOUBLERFPD;
                                     TEMP.Post_R = TEMPPOSTRFPD;
                                     TEMP.Pre_R = TEMPPREFPD;
@@ -1394,7 +1390,7 @@ namespace ClockSource
             int TempFpd_POSTDIVIDE = PLL_R;
             int TempFpd_MULTIPLY = MULT;
             double TempFpd_Calc;
-            int Temp1;
+            int TempPLL_R_PRE;
 
             TempFpd_Calc = TempOSCFREQ * (TempOSCDOUBLE + 1) / TempFpd_PREDIVIDE * TempFpd_MULTIPLY / TempFpd_POSTDIVIDE;
 
@@ -1419,12 +1415,12 @@ namespace ClockSource
             PLL_R_PRE = TempFpd_PREDIVIDE;
             PLL_R_PRE_Update();
 
-            Temp1 = PLL_R_PRE;
+            TempPLL_R_PRE = PLL_R_PRE;
 
-            for (int TempTemp1 = PLL_N; TempTemp1 <= 10 && Temp1 < 128; TempTemp1 = PLL_N)
+            for (int TempPLL_N = PLL_N; TempPLL_N <= 10 && TempPLL_R_PRE < 128; TempPLL_N = PLL_N)
             {
-                ++Temp1;
-                PLL_R_PRE = Temp1;
+                ++TempPLL_R_PRE;
+                PLL_R_PRE = TempPLL_R_PRE;
                 PLL_R_PRE_Update();
             }
         }
@@ -1784,60 +1780,59 @@ namespace ClockSource
 
             double TempFpd = Fpd_Freq;
 
-            int TempDEFFPD;
-            int TempDEFFPD2;
+            int TempLPFD_ADJ;
+            int TempHPFD_ADJ;
 
             if (TempFpd < 2.5)
             {
-                TempDEFFPD = 3;
-                TempDEFFPD2 = 0;
+                TempLPFD_ADJ = 3;
+                TempHPFD_ADJ = 0;
             }
             else if (TempFpd < 5.0)
             {
-                TempDEFFPD = 2;
-                TempDEFFPD2 = 0;
+                TempLPFD_ADJ = 2;
+                TempHPFD_ADJ = 0;
             }
             else if (TempFpd < 10.0)
             {
-                TempDEFFPD = 1;
-                TempDEFFPD2 = 0;
+                TempLPFD_ADJ = 1;
+                TempHPFD_ADJ = 0;
             }
             else if (TempFpd < 100.1)
             {
-                TempDEFFPD = 0;
-                TempDEFFPD2 = 0;
+                TempLPFD_ADJ = 0;
+                TempHPFD_ADJ = 0;
             }
             else if (TempFpd < 150.1)
             {
-                TempDEFFPD = 0;
-                TempDEFFPD2 = 1;
+                TempLPFD_ADJ = 0;
+                TempHPFD_ADJ = 1;
             }
             else if (TempFpd < 200.1)
             {
-                TempDEFFPD = 0;
-                TempDEFFPD2 = 2;
+                TempLPFD_ADJ = 0;
+                TempHPFD_ADJ = 2;
             }
             else
             {
-                TempDEFFPD = 0;
-                TempDEFFPD2 = 3;
+                TempLPFD_ADJ = 0;
+                TempHPFD_ADJ = 3;
             }
 
-            if (FCAL_LPFD_ADJ != TempDEFFPD)
+            if (FCAL_LPFD_ADJ != TempLPFD_ADJ)
             {
-                FCAL_LPFD_ADJ = TempDEFFPD;
+                FCAL_LPFD_ADJ = TempLPFD_ADJ;
             }
 
-            if (FCAL_HPFD_ADJ != TempDEFFPD2)
+            if (FCAL_HPFD_ADJ != TempHPFD_ADJ)
             {
-                FCAL_HPFD_ADJ = TempDEFFPD2;
+                FCAL_HPFD_ADJ = TempHPFD_ADJ;
             }
 
             // Turning on the N pre-divider halves N for the same VCO. PLL_N_PRE_Update recomputes
             // N before the MASH bands below are chosen.
             if ((PLL_N_PRE == 0) && (Fpd_Freq < 5.0001))
             {
-                PLL_N_PRE = 1;
                 PLL_N_PRE = 1;
                 PLL_N_PRE_Update();
             }
