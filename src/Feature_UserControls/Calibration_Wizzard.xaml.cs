@@ -51,7 +51,7 @@ namespace ClockSource.Feature_UserControls
         /// <summary>
         /// Index of the frequency whose table is currently shown in the grid; -1 means none yet.
         /// </summary>
-        private int tempf = -1;
+        private int shownFrequencyIndex = -1;
         private bool statusConnection;
         private bool isFileLoaded;
 
@@ -78,7 +78,6 @@ namespace ClockSource.Feature_UserControls
         {
             try
             {
-                double[] coeff = new double[1];
                 List<double> Fvalues = new List<double>();
                 List<double> Yvalues = new List<double>();
                 for (int i = 0; i < Data.Count(); i++)
@@ -87,14 +86,13 @@ namespace ClockSource.Feature_UserControls
                     Yvalues.Add(Data[i].Y);
                     Console.WriteLine(Fvalues[i] + " , " + Yvalues[i]);
                 }
-                double[] calib_list = new double[100];
                 int polFactor = 4;
-                calib_list = FilpData(PolyfitFunction(Yvalues, Fvalues, polFactor));
+                double[] calib_list = FilpData(PolyfitFunction(Yvalues, Fvalues, polFactor));
                 int len = calib_list.Length;
                 // The coefficient count is cut at the first coefficient that is exactly zero.
                 for (int i = 0; i < calib_list.Length; i++)
                 { if (calib_list[i] == 0) { len = i; break; } }
-                coeff = new double[len + 2];
+                double[] coeff = new double[len + 2];
                 for (int i = 0; i < len; i++)
                 {
                     coeff[i] = calib_list[i];
@@ -192,13 +190,13 @@ namespace ClockSource.Feature_UserControls
         public event FMFrequencyPropertyChangedEventHandler OnFMFrequencyPropertyCWChanged;
         /// <summary>
         /// Stores the grid collection into the previously shown frequency's table, then shows the
-        /// newly selected table, creating an empty one on first visit. On the first selection tempf
-        /// is the new index, so the stash targets that same entry.
+        /// newly selected table, creating an empty one on first visit. On the first selection
+        /// shownFrequencyIndex is the new index, so the stash targets that same entry.
         /// </summary>
         private void cb_FMFrequency_OnSelectionChange(object sender, System.Windows.Controls.SelectionChangedEventArgs e)
         {
             if (cb_FMFrequency.SelectedIndex == -1) return;
-            if (tempf == -1) tempf = cb_FMFrequency.SelectedIndex;
+            if (shownFrequencyIndex == -1) shownFrequencyIndex = cb_FMFrequency.SelectedIndex;
             if (fulldata.Where(frequency => frequency.fmfrequency == cb_FMFrequency.SelectedItem.ToString()).FirstOrDefault() == null)
             {
                 fulldata.Add(new FMfrequency { fmfrequency = cb_FMFrequency.SelectedItem.ToString() , results = new ObservableCollection<Data>() });                
@@ -207,13 +205,13 @@ namespace ClockSource.Feature_UserControls
             // loaded table.
             if (!isFileLoaded)
             {
-                fulldata.Where(frequency => frequency.fmfrequency == this.FMFrequency[tempf]).FirstOrDefault().results = bind.Temp;
+                fulldata.Where(frequency => frequency.fmfrequency == this.FMFrequency[shownFrequencyIndex]).FirstOrDefault().results = bind.Temp;
             }
             isFileLoaded = false;
-            tempf = cb_FMFrequency.SelectedIndex;
+            shownFrequencyIndex = cb_FMFrequency.SelectedIndex;
             // The grid gets the stored collection itself, so later edits go straight into
             // fulldata.
-            bind.Temp = fulldata.Where(frequency => frequency.fmfrequency == this.FMFrequency[tempf]).FirstOrDefault().results;
+            bind.Temp = fulldata.Where(frequency => frequency.fmfrequency == this.FMFrequency[shownFrequencyIndex]).FirstOrDefault().results;
             FMFrequencyChanged(sender, e);
         }
 
@@ -246,9 +244,9 @@ namespace ClockSource.Feature_UserControls
                     }
                 }
                 
-                catch (IOException ex3)
+                catch (IOException ex)
                 {
-                    msg.Show("It wasn't possible to write the data to the disk." + ex3.Message, MLMessageBox.MESSAGEBUTTONS.OK, "Error", new string[] { "OK" });
+                    msg.Show("It wasn't possible to write the data to the disk." + ex.Message, MLMessageBox.MESSAGEBUTTONS.OK, "Error", new string[] { "OK" });
                 }
             }
             else
@@ -261,7 +259,7 @@ namespace ClockSource.Feature_UserControls
         private void btn_load_OnClick(object sender, RoutedEventArgs e)
         {
            
-            var FBD = new System.Windows.Forms.OpenFileDialog
+            var ofd = new System.Windows.Forms.OpenFileDialog
             {
                 InitialDirectory = @"C:\",
                 RestoreDirectory = true,
@@ -273,11 +271,11 @@ namespace ClockSource.Feature_UserControls
                 CheckFileExists = true,
                 CheckPathExists = true,
             };
-            if (FBD.ShowDialog() == System.Windows.Forms.DialogResult.OK)
+            if (ofd.ShowDialog() == System.Windows.Forms.DialogResult.OK)
             {
                 try
                 {
-                    using (StreamReader sr = new StreamReader(FBD.FileName))
+                    using (StreamReader sr = new StreamReader(ofd.FileName))
                     {
                         XmlSerializer x = XmlSerializer.FromTypes(new Type[] { fulldata.GetType() })[0];
                         // DTDs are ignored and no resolver is set, so the file cannot pull in
@@ -290,13 +288,13 @@ namespace ClockSource.Feature_UserControls
                     }
                 }
 
-                catch (IOException ex3)
+                catch (IOException ex)
                 {
-                    msg.Show("It wasn't possible to write the data to the disk." + ex3.Message, MLMessageBox.MESSAGEBUTTONS.OK, "Error", new string[] { "OK" });
+                    msg.Show("It wasn't possible to write the data to the disk." + ex.Message, MLMessageBox.MESSAGEBUTTONS.OK, "Error", new string[] { "OK" });
                 }
-                catch (InvalidOperationException ex4)
+                catch (InvalidOperationException ex)
                 {
-                    msg.Show("The file is not a calibration file. " + ex4.Message, MLMessageBox.MESSAGEBUTTONS.OK, "Error", new string[] { "OK" });
+                    msg.Show("The file is not a calibration file. " + ex.Message, MLMessageBox.MESSAGEBUTTONS.OK, "Error", new string[] { "OK" });
                 }
             }
         }
@@ -306,9 +304,8 @@ namespace ClockSource.Feature_UserControls
          private void save_to_eeprom_btn_OnClick(object sender, RoutedEventArgs e)
         {
             // Handlers receive the live list, not a copy.
-            List<FMfrequency> temp = fulldata;
             if (Save_To_EEPROM != null)
-                Save_To_EEPROM(sender, e, temp);
+                Save_To_EEPROM(sender, e, fulldata);
         }       
 
         private void btn_reset_OnClick(object sender, RoutedEventArgs e)
@@ -316,8 +313,8 @@ namespace ClockSource.Feature_UserControls
             fulldata = new List<FMfrequency>();
             this.bind.Temp = new ObservableCollection<Data>();
             cb_FMFrequency.SelectedIndex = -1;
-            // With tempf back at -1, the next selection starts a fresh stash cycle.
-            tempf = -1;
+            // With shownFrequencyIndex back at -1, the next selection starts a fresh stash cycle.
+            shownFrequencyIndex = -1;
         }
 
         public delegate void FMPropertyChangedEventHandler(object sender, RoutedPropertyChangedEventArgs<double> e, double FMAmplitude, double FMFrequency);
