@@ -20,7 +20,7 @@ namespace ClockSource.Feature_UserControls
         /// parse these exact strings.
         /// </summary>
         private List<string> BUJLR { get; set; }
-        private List<string> PMBUJamp { get; set; }
+        private List<string> BUJPRBS { get; set; }
         private MLMessageBox msg = new MLMessageBox();
 
         public PM_Panel()
@@ -36,9 +36,9 @@ namespace ClockSource.Feature_UserControls
             this.BUJLR = new List<string> {"10 Gbps", "5Gbps", "2.5Gbps", "1.25", "0.625"};
             // PRBS pattern labels; the pattern event sends the chosen text, so renaming an entry
             // changes what the handler receives.
-            this.PMBUJamp = new List<string> { "PRBS7","PRBS15", "PRBS31", "User define" };
+            this.BUJPRBS = new List<string> { "PRBS7","PRBS15", "PRBS31", "User define" };
             this.cb_BUJ_LineRate.ItemsSource = this.BUJLR;
-            this.cb_BUJ_PRBS.ItemsSource = this.PMBUJamp;
+            this.cb_BUJ_PRBS.ItemsSource = this.BUJPRBS;
 
             cb_EnablePM2.DataContext = bindPM;
         }
@@ -316,7 +316,7 @@ namespace ClockSource.Feature_UserControls
         {
 
             // Sends the raw text unparsed; empty or non-numeric input reaches the handler as is.
-            string value = this.tb_PMFrequency.TextBoxContent.ToString();
+            string value = this.tb_PMFrequency.TextBoxContent;
 
             if (OnPMbt_SetPMFrequency != null)
             {
